@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class goSignup : MonoBehaviour
+{
+    public void toSignup(){
+        SceneManager.LoadScene("Signup");
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+public class setAudio : MonoBehaviour
+{
+    // Start is called before the first frame update
+    public AudioSource audioSource;
+    public AudioSource shoot;
+    void Start()
+    {
+        audioSource.volume = VolumeSetting.Volume;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
