@@ -7,6 +7,13 @@ using Xunit;
 
 public class GameTests
 {
+    // The backend stand-in, started once for the run; where one runs already, that one serves.
+    static GameTests()
+    {
+        try { FuzzyRobot.Backend.Create(new string[0]).StartAsync().Wait(); }
+        catch (System.AggregateException) { }
+    }
+
     public GameTests()
     {
         string dir = System.AppContext.BaseDirectory;
