@@ -1,27 +1,53 @@
-using System.IO;
+using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// The jobs, through the scripts in the scenes as example/ builds them, with the backend stand-in.
 public class GameTests
 {
     // The backend stand-in, started once for the run; where one runs already, that one serves.
     static GameTests()
     {
         try { FuzzyRobot.Backend.Create(new string[0]).StartAsync().Wait(); }
-        catch (System.AggregateException) { }
+        catch (AggregateException) { }
     }
+
+    readonly string user = "u" + Guid.NewGuid().ToString("N")[..9], tag = Guid.NewGuid().ToString("N")[..5];
 
     public GameTests()
     {
-        string dir = System.AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(dir, "src", "Assets")))
-            dir = Path.GetDirectoryName(dir);
-        Directory.SetCurrentDirectory(Path.Combine(dir, "src"));
         Engine.speed = 10;
-        GameManager.gameStarted = false;
+        (GameManager.gameStarted, BlockSpawner.bossAlive, DropdownSetting.difficulty, VolumeSetting.Volume) = (false, false, null, -1);
+        Scenes.Start();
+    }
+
+    static void Do(params string[] lines) => Array.ForEach(lines, Scenes.Do);
+    static string Scene => SceneManager.GetActiveScene().name;
+    static string[] Shown(string name) => Scenes.Texts().Split('\n').Where(l => l.StartsWith(name + ": ")).Select(l => l[(name.Length + 2)..]).ToArray();
+    static string Message => Shown("Message").Single();
+
+    // Frames until done, for at most that much game time (a tenth of it real).
+    static void Until(Func<bool> done, float seconds = 20)
+    {
+        for (int i = 0; i < seconds * 60 && !done(); i++)
+            Engine.Step();
+        Assert.True(done());
+    }
+
+    void SignUp(string password, string confirm) =>
+        Do("click SignupButton", "type " + user, "key Tab", "type " + tag + "xyz", "key Tab", "type " + password, "key Tab", "type " + confirm, "key Return");
+
+    void LoggedIn()
+    {
+        SignUp("secret", "secret");
+        Until(() => Message == "Signup Success.");
+        Do("wait 6", "click BackButton", "type " + user, "key Tab", "type secret", "key Return");
+        Until(() => Scene == "Main" && Shown("Gamertag").Single() != "");
     }
 
     [Fact]
@@ -44,5 +70,62 @@ public class GameTests
             Engine.Step(c.ToString());
         Assert.True(GameManager.gameStarted);
         Assert.True(animator.GetBool("gameStart"));
+    }
+
+    [Fact]
+    public void SignUpShowsTheBackendsAnswerAndRefusesATakenUsername()
+    {
+        SignUp("secret", "secreT");
+        Until(() => Message == "Passwords do not match.");
+        Assert.Equal((tag, "******"), (Shown("Gamertag").Single(), Shown("Password").Single()));
+
+        Do("click ConfirmPassword", "type secret", "key Return");
+        Until(() => Message == "Signup Success.");
+        Do("wait 10");
+        Assert.Equal("Signup Success.", Message);
+
+        Do("click BackButton");
+        SignUp("other", "other");
+        Until(() => Message == "Username is already taken.");
+    }
+
+    [Fact]
+    public void LogInRefusesAWrongPasswordThenGreetsThePlayerWithTheirSettings()
+    {
+        SignUp("secret", "secret");
+        Until(() => Message == "Signup Success.");
+        Do("wait 6", "click BackButton", "type " + user, "key Tab", "type wrong", "key Return");
+        Until(() => Message == "Wrong username or password.");
+        Assert.Equal("Login", Scene);
+
+        Do("click Password", "type secret", "key Return");
+        Until(() => Scene == "Main" && Shown("Gamertag").Single() != "");
+        Assert.Equal(($"Hello {user}!", $"Your gamertag : #{tag}"), (Shown("Greeting").Single(), Shown("Gamertag").Single()));
+        Until(() => DropdownSetting.difficulty == "Normal" && VolumeSetting.Volume == 0);
+    }
+
+    [Fact]
+    public void ARoundShootsTypedWordsAndEndsWhenAnEnemyReachesThePlayer()
+    {
+        LoggedIn();
+        Do("type start");
+        Until(() => Shown("Word").Any(w => w.Length > 8));
+        string word = Shown("Word").First(w => w.Length > 8)[..^8];
+        GamePlay play = UnityEngine.Object.FindObjectsOfType<GamePlay>().Single(p => p.GetComponent<Text>().text == word);
+        Do("type " + word[0] + "#");
+        Assert.Equal((word, 0), (play.GetComponent<Text>().text, play.pointer));
+
+        Do("type " + word);
+        Until(() => Shown("Score").Single() == "1 [white]");
+        Until(() => GameObject.Find("Explosion") == null);
+        Until(() => Shown("FinalScore").SingleOrDefault() == "1 [white]", 40);
+        Assert.Empty(Shown("Start"));
+
+        Do("click Restart", "wait 0.1");
+        Assert.Equal(("Main", "start [white]"), (Scene, Shown("Start").Single()));
+        Do("click Logout", "wait 0.1", "type " + user, "key Tab", "type secret", "key Return");
+        Until(() => Scene == "Main");
+        Do("wait 0.5", "type start");
+        Until(() => Shown("Word").Any(w => w.Length > 8));
     }
 }

@@ -45,17 +45,20 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             frame++;
             Input.Feed(typed, keys);
-            GameObject selected = EventSystem.current.currentSelectedGameObject;
-            if (selected != null && selected.activeInHierarchy && selected.GetComponent<TMP_InputField>() is TMP_InputField field)
-                foreach (char c in typed)
-                    if (field.characterLimit <= 0 || field.text.Length < field.characterLimit)
-                        field.text += c;
-
             foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
                 if (!b.started && b.gameObject.activeInHierarchy)
                 {
                     b.started = true;
                     Send(b, "Start");
+                }
+            GameObject selected = EventSystem.current.currentSelectedGameObject;
+            if (selected != null && selected.activeInHierarchy && selected.GetComponent<TMP_InputField>() is TMP_InputField field)
+                foreach (char c in typed)
+                {
+                    if (field.selectAll)
+                        (field.text, field.selectAll) = ("", false);
+                    if (field.characterLimit <= 0 || field.text.Length < field.characterLimit)
+                        field.text += c;
                 }
             SendAll("FixedUpdate");
             Physics();
@@ -63,7 +66,7 @@ namespace UnityEngine
             foreach (Coroutine c in routines.ToList())
                 if (c.owner.dead)
                     routines.Remove(c);
-                else if (c.frame < frame && c.routine.Current is AsyncOperation op ? op.isDone : Time.time >= c.until)
+                else if (c.frame < frame && (c.routine.Current is AsyncOperation op ? op.isDone : Time.time >= c.until))
                     Advance(c);
             foreach (Animator a in Object.FindObjectsOfType<Animator>())
                 Try(a.Tick);

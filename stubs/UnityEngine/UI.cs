@@ -59,7 +59,14 @@ namespace UnityEngine.UI
     // The nearest active Selectable below or above is the next one.
     public class Selectable : Component
     {
-        public void Select() => EventSystem.current.currentSelectedGameObject = gameObject;
+        // A field that gets the focus selects all its text, so that typing replaces it.
+        public void Select()
+        {
+            EventSystem.current.currentSelectedGameObject = gameObject;
+            if (this is TMPro.TMP_InputField field)
+                field.selectAll = true;
+        }
+
         public Selectable FindSelectableOnDown() => Nearest(-1);
         public Selectable FindSelectableOnUp() => Nearest(1);
 
@@ -92,6 +99,7 @@ namespace TMPro
         public enum ContentType { Standard, Password }
         public string text = "";
         public int characterLimit;
+        internal bool selectAll;
         public ContentType contentType;
     }
 

@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour
             EarnAchievement("Play This game for the first time.","First Round");
         }
 
-        if(score >= 1){
+        if(score >= 10){
             EarnAchievement("score >= 10","First Step");
         }
 
