@@ -40,7 +40,15 @@ public static class Scenes
         Engine.Step();
     }
 
+    // A command runs between idle frames, as a player's input comes after a scene has started and before it is seen.
     public static void Do(string line)
+    {
+        Engine.Step();
+        Command(line);
+        Engine.Step();
+    }
+
+    static void Command(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1] : "";

@@ -29,6 +29,7 @@ public class GameTests
     static void Do(params string[] lines) => Array.ForEach(lines, Scenes.Do);
     static string Scene => SceneManager.GetActiveScene().name;
     static string[] Shown(string name) => Scenes.Texts().Split('\n').Where(l => l.StartsWith(name + ": ")).Select(l => l[(name.Length + 2)..]).ToArray();
+    static string[] Lines(string name) => GameObject.Find(name).GetComponent<TMPro.TMP_Text>().text.Split('\n');
     static string Message => Shown("Message").Single();
 
     // Frames until done, for at most that much game time (a tenth of it real).
@@ -36,18 +37,27 @@ public class GameTests
     {
         for (int i = 0; i < seconds * 60 && !done(); i++)
             Engine.Step();
-        Assert.True(done());
+        Assert.True(done(), Scenes.Texts());
     }
 
-    void SignUp(string password, string confirm) =>
-        Do("click SignupButton", "type " + user, "key Tab", "type " + tag + "xyz", "key Tab", "type " + password, "key Tab", "type " + confirm, "key Return");
+    void SignUp(string password, string confirm, string name = null, string gamertag = null) =>
+        Do("click SignupButton", "type " + (name ?? user), "key Tab", "type " + (gamertag ?? tag) + "xyz", "key Tab", "type " + password, "key Tab", "type " + confirm, "key Return");
 
-    void LoggedIn()
+    void LoggedIn(string name = null, string gamertag = null)
     {
-        SignUp("secret", "secret");
+        SignUp("secret", "secret", name, gamertag);
         Until(() => Message == "Signup Success.");
-        Do("wait 6", "click BackButton", "type " + user, "key Tab", "type secret", "key Return");
-        Until(() => Scene == "Main" && Shown("Gamertag").Single() != "");
+        Do("wait 10", "click BackButton", "type " + (name ?? user), "key Tab", "type secret", "key Return");
+        Until(() => Scene == "Main" && Shown("Gamertag").Single() != "" && DropdownSetting.difficulty != null);
+    }
+
+    // Ends a round with that score, as DetectBox does when an enemy reaches the player.
+    static void EndRound(int score)
+    {
+        GameManager manager = UnityEngine.Object.FindObjectOfType<GameManager>();
+        manager.updateScore(score);
+        manager.gameEnd();
+        Do("wait 3");
     }
 
     [Fact]
@@ -127,5 +137,73 @@ public class GameTests
         Until(() => Scene == "Main");
         Do("wait 0.5", "type start");
         Until(() => Shown("Word").Any(w => w.Length > 8));
+    }
+
+    [Fact]
+    public void SettingsAreStoredAndTheNextLoginAndRoundUseThem()
+    {
+        LoggedIn();
+        Do("click Settings");
+        Assert.Equal(("Normal", $"Your gamertag : {tag}"), (Shown("Difficulty").Single(), Shown("Gamertag").Single()));
+        Do("set Difficulty Hard", "set Volume -20");
+        UnityEngine.Object.FindObjectOfType<VolumeSetting>().audioMixer.GetFloat("Volume", out float mixed);
+        Assert.Equal(("Hard", -20f, -20f), (DropdownSetting.difficulty, VolumeSetting.Volume, mixed));
+
+        Do("click Save", "wait 1", "click Back", "click Logout");
+        (DropdownSetting.difficulty, VolumeSetting.Volume) = (null, 0);
+        Do("type " + user, "key Tab", "type secret", "key Return");
+        Until(() => Scene == "Main" && DropdownSetting.difficulty == "Hard" && VolumeSetting.Volume == -20);
+        Do("wait 0.5", "type start");
+        Until(() => Shown("BossWord").Any(w => w.Length > 8));
+    }
+
+    [Fact]
+    public void AchievementsShowWhatTheAccountEarnedInTwoCategories()
+    {
+        LoggedIn();
+        EndRound(1);
+        Do("click Menu", "click Achievements");
+        Until(() => Shown("Title").Contains("First Round [white]"));
+        Assert.DoesNotContain("First Step [white]", Shown("Title"));
+        Assert.Equal(11 + 6, Shown("Title").Length);
+
+        Do("click OtherButton", "key W");
+        Assert.Null(GameObject.Find("GeneralCategory"));
+        Assert.Contains("Too Easy [grey]", Shown("Title"));
+        Do("click GeneralButton");
+        Assert.Null(GameObject.Find("Other"));
+        Assert.Contains("First Blood [white]", Shown("Title"));
+    }
+
+    [Fact]
+    public void TheLeaderboardListsTheBestScoresAcrossAccounts()
+    {
+        string other = "v" + user[1..], otherTag = "x" + tag[1..];
+        LoggedIn(other, otherTag);
+        EndRound(700001);
+        Do("click Logout");
+        LoggedIn();
+        EndRound(700002);
+        Do("click Menu", "click Leaderboard");
+        Until(() => Shown("YourScore").Single() == "700002");
+        string[] scores = Lines("Scores"), tags = Lines("Tags");
+        int mine = Array.IndexOf(tags, tag), theirs = Array.IndexOf(tags, otherTag);
+        Assert.True(mine >= 0 && mine < theirs);
+        Assert.Equal(("700002", "700001"), (scores[mine], scores[theirs]));
+    }
+
+    [Fact]
+    public void UnlockedSkinsShowAndThePlayerFliesTheChosenOne()
+    {
+        LoggedIn();
+        UnityEngine.Object.FindObjectOfType<BlockSpawner>().EarnUnlockables("Complete 10 waves at any difficulty", "Big Boss");
+        Do("wait 1", "click Unlockables");
+        Until(() => UnityEngine.Object.FindObjectOfType<Skinmanager>().using_skins.Count == 2);
+        Assert.Equal(("sprite Unseen", "Unseen [grey]"), (Shown("Preview").Single(), Shown("Title").Single()));
+
+        Do("click Next");
+        Assert.Equal(("sprite Big Boss", "Big Boss [white]"), (Shown("Preview").Single(), Shown("Title").Single()));
+        Do("click Next", "click Previous", "click Play");
+        Assert.Equal(("Main", "sprite Big Boss"), (Scene, Shown("Player").Single()));
     }
 }

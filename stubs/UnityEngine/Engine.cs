@@ -66,7 +66,7 @@ namespace UnityEngine
             foreach (Coroutine c in routines.ToList())
                 if (c.owner.dead)
                     routines.Remove(c);
-                else if (c.frame < frame && (c.routine.Current is AsyncOperation op ? op.isDone : Time.time >= c.until))
+                else if (c.frame < frame && (c.routine.Current switch { AsyncOperation op => op.isDone, Coroutine inner => inner.done, _ => Time.time >= c.until }))
                     Advance(c);
             foreach (Animator a in Object.FindObjectsOfType<Animator>())
                 Try(a.Tick);
@@ -116,7 +116,7 @@ namespace UnityEngine
             c.frame = frame;
             Try(() => more = c.routine.MoveNext());
             if (!more)
-                routines.Remove(c);
+                c.done = routines.Remove(c);
             else if (c.routine.Current is WaitForSeconds w)
                 c.until = Time.time + w.seconds;
             else

@@ -195,6 +195,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal float until;
         internal int frame;
+        internal bool done;
     }
 
     public class WaitForSeconds

@@ -161,6 +161,7 @@ public class Skinmanager : MonoBehaviour
             }
         }
 
+        CheckSkins();
         foreach(string skinname in unlockedSkin){
             ShowSkin(skinname);
         }
