@@ -203,7 +203,7 @@ public static class Scenes
         (manager.final_score_panel, manager.scoreboard, manager.word, manager.next_word) = (panel, score, start, next);
 
         BlockSpawner spawner = Obj("Spawner", null, 5).AddComponent<BlockSpawner>();
-        spawner.enemy = new[] { Enemy("Enemy", 1, 0.6f, explosion), Enemy("Enemy", 1, 0.7f, explosion) };
+        spawner.enemy = new[] { Enemy("Enemy", 1, 0.8f, explosion), Enemy("Enemy", 1, 0.9f, explosion) };
         spawner.boss = Enemy("Boss", 3, 0.5f, explosion);
         spawner.boss.AddComponent<IsBoss>();
         (spawner.word, spawner.bossWord, spawner.wordCanvas) = (Word(GameObject.Prefab("Word"), "", bullet), Word(GameObject.Prefab("BossWord"), "", bullet), Obj("Words", canvas));

@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -16,7 +17,7 @@ namespace UnityEngine
     // What the host calls: one frame with its keys, or frames for a while.
     public static class Engine
     {
-        // Frames a second of real time, over 60: 1 paces frames to the clock.
+        // How much faster than the clock frames run: 1 paces them at 60 a second.
         public static float speed = 1;
         internal static readonly List<Object> doomed = new List<Object>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
@@ -44,6 +45,7 @@ namespace UnityEngine
             loop.RunPosted();
             Time.time += Time.deltaTime;
             frame++;
+            AsyncOperation.sentThisFrame = new List<Task>();
             Input.Feed(typed, keys);
             foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
                 if (!b.started && b.gameObject.activeInHierarchy)
@@ -66,7 +68,7 @@ namespace UnityEngine
             foreach (Coroutine c in routines.ToList())
                 if (c.owner.dead)
                     routines.Remove(c);
-                else if (c.frame < frame && (c.routine.Current switch { AsyncOperation op => op.isDone, Coroutine inner => inner.done, _ => Time.time >= c.until }))
+                else if (c.frame < frame && (c.routine.Current is AsyncOperation op ? op.isDone : Time.time >= c.until))
                     Advance(c);
             foreach (Animator a in Object.FindObjectsOfType<Animator>())
                 Try(a.Tick);
@@ -116,7 +118,7 @@ namespace UnityEngine
             c.frame = frame;
             Try(() => more = c.routine.MoveNext());
             if (!more)
-                c.done = routines.Remove(c);
+                routines.Remove(c);
             else if (c.routine.Current is WaitForSeconds w)
                 c.until = Time.time + w.seconds;
             else

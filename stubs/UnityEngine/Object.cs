@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -134,7 +135,7 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag => go.tag;
         public T GetComponent<T>() => go.GetComponent<T>();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -195,7 +196,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal float until;
         internal int frame;
-        internal bool done;
     }
 
     public class WaitForSeconds
@@ -204,10 +204,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
+    // Web requests sent in one frame are answered together, so that a reply is never seen a frame before its sibling's.
     public class AsyncOperation
     {
-        internal System.Threading.Tasks.Task task;
-        public bool isDone => task.IsCompleted;
+        internal static List<Task> sentThisFrame = new List<Task>();
+        readonly List<Task> sentWith = sentThisFrame;
+        internal AsyncOperation(Task task) => sentWith.Add(task);
+        public bool isDone => sentWith.TrueForAll(t => t.IsCompleted);
     }
 
     public class ScriptableObject : Object { }

@@ -45,7 +45,6 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
-        public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }
 
     public class Sprite : Object { }
@@ -60,7 +59,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public Vector2 position { get => transform.position; set => transform.position = value; }
+        public Vector2 position => transform.position;
     }
 
     // A circle: trigger messages go to both objects when two start to overlap.

@@ -131,7 +131,10 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation { }
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        internal UnityWebRequestAsyncOperation(Task task) : base(task) { }
+    }
 
     // A real HTTP request; a POST carries the form's fields url-encoded.
     public class UnityWebRequest : IDisposable
@@ -153,7 +156,7 @@ namespace UnityEngine.Networking
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
 
-        public UnityWebRequestAsyncOperation SendWebRequest() => new UnityWebRequestAsyncOperation { task = Task.Run(Answer) };
+        public UnityWebRequestAsyncOperation SendWebRequest() => new UnityWebRequestAsyncOperation(Task.Run(Answer));
         public UnityWebRequestAsyncOperation Send() => SendWebRequest();
 
         async Task Answer()

@@ -16,6 +16,7 @@ public class Web : MonoBehaviour
 
     public void sentuserpass(){
         StartCoroutine(Login(UsernameText.text, PasswordText.text));
+        StartCoroutine(getCurrentSettings(UsernameText.text));
     }
 
     IEnumerator GetText() {
@@ -64,7 +65,6 @@ public class Web : MonoBehaviour
             textMeshPro.text = www.downloadHandler.text;
             if(textMeshPro.text == "Login Success."){
                 thisusername = username;
-                yield return StartCoroutine(getCurrentSettings(username));
                 UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
             }
         }
