@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < seconds / Time.deltaTime; i++)
+            for (int i = (int)MathF.Round(seconds / Time.deltaTime); i > 0; i--)
                 Step();
         }
 
