@@ -111,7 +111,7 @@ public static class Scenes
 
     static GameObject Obj(string name, GameObject parent = null, float y = 0, string tag = "Untagged")
     {
-        var g = new GameObject(name, tag == "AchievementList" ? typeof(RectTransform) : typeof(Transform)) { tag = tag };
+        var g = new GameObject(name) { tag = tag };
         g.transform.SetParent(parent?.transform);
         g.transform.position = new Vector3(0, y, 0);
         return g;
@@ -282,7 +282,9 @@ public static class Scenes
         AchievementManager manager = Obj("AchievementManager").AddComponent<AchievementManager>();
         (manager.achievementPrefab, manager.visualAchievement) = (Card("Achievement", "Title", "Description", "Points"), Card("VisualAchievement", "Title", "Description", "Points"));
         (manager.sprites, manager.unlockedAch) = (new[] { new Sprite { name = "Trophy" } }, new System.Collections.Generic.List<string>());
-        GameObject general = Obj("GeneralCategory", null, 0, "AchievementList"), other = Obj("Other", null, 0, "AchievementList");
+        // The lists are UI objects: ChangeCategory scrolls to their RectTransform.
+        GameObject general = new GameObject("GeneralCategory", typeof(RectTransform)) { tag = "AchievementList" };
+        GameObject other = new GameObject("Other", typeof(RectTransform)) { tag = "AchievementList" };
         Obj("EarnCanvas");
         manager.scrollRect = Obj("ScrollRect").AddComponent<ScrollRect>();
         Sprite shown = new Sprite { name = "Shown" }, hidden = new Sprite { name = "Hidden" };

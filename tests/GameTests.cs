@@ -43,11 +43,20 @@ public class GameTests
     void SignUp(string password, string confirm, string name = null, string gamertag = null) =>
         Do("click SignupButton", "type " + (name ?? user), "key Tab", "type " + (gamertag ?? tag) + "xyz", "key Tab", "type " + password, "key Tab", "type " + confirm, "key Return");
 
-    void LoggedIn(string name = null, string gamertag = null)
+    // Signed up with the password "secret", back in Login once WebSignup has stored the default settings (half a second later).
+    void SignedUp(string name = null, string gamertag = null)
     {
         SignUp("secret", "secret", name, gamertag);
         Until(() => Message == "Signup Success.");
-        Do("wait 10", "click BackButton", "type " + (name ?? user), "key Tab", "type secret", "key Return");
+        Do("wait 10", "click BackButton");
+    }
+
+    static void LogIn(string name, string password) => Do("type " + name, "key Tab", "type " + password, "key Return");
+
+    void LoggedIn(string name = null, string gamertag = null)
+    {
+        SignedUp(name, gamertag);
+        LogIn(name ?? user, "secret");
         Until(() => Scene == "Main" && Shown("Gamertag").Single() != "" && DropdownSetting.difficulty != null);
     }
 
@@ -102,9 +111,8 @@ public class GameTests
     [Fact]
     public void LogInRefusesAWrongPasswordThenGreetsThePlayerWithTheirSettings()
     {
-        SignUp("secret", "secret");
-        Until(() => Message == "Signup Success.");
-        Do("wait 6", "click BackButton", "type " + user, "key Tab", "type wrong", "key Return");
+        SignedUp();
+        LogIn(user, "wrong");
         Until(() => Message == "Wrong username or password.");
         Assert.Equal("Login", Scene);
 
@@ -133,7 +141,8 @@ public class GameTests
 
         Do("click Restart", "wait 0.1");
         Assert.Equal(("Main", "start [white]"), (Scene, Shown("Start").Single()));
-        Do("click Logout", "wait 0.1", "type " + user, "key Tab", "type secret", "key Return");
+        Do("click Logout", "wait 0.1");
+        LogIn(user, "secret");
         Until(() => Scene == "Main");
         Do("wait 0.5", "type start");
         Until(() => Shown("Word").Any(w => w.Length > 8));
@@ -151,7 +160,7 @@ public class GameTests
 
         Do("click Save", "wait 1", "click Back", "click Logout");
         (DropdownSetting.difficulty, VolumeSetting.Volume) = (null, 0);
-        Do("type " + user, "key Tab", "type secret", "key Return");
+        LogIn(user, "secret");
         Until(() => Scene == "Main" && DropdownSetting.difficulty == "Hard" && VolumeSetting.Volume == -20);
         Do("wait 0.5", "type start");
         Until(() => Shown("BossWord").Any(w => w.Length > 8));
