@@ -75,7 +75,12 @@ public static class Scenes
                 if (control.GetComponent<Slider>() is Slider slider)
                     slider.onValueChanged.Invoke(slider.value = float.Parse(nameValue[1]));
                 else if (control.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown)
-                    dropdown.onValueChanged.Invoke(dropdown.value = dropdown.options.FindIndex(o => o.text == nameValue[1]));
+                {
+                    int option = dropdown.options.FindIndex(o => o.text == nameValue[1]);
+                    if (option < 0)
+                        throw new ArgumentException(nameValue[0] + " has no option " + nameValue[1]);
+                    dropdown.onValueChanged.Invoke(dropdown.value = option);
+                }
                 Engine.Step();
                 break;
             case "wait":

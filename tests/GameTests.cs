@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -22,7 +24,7 @@ public class GameTests
     public GameTests()
     {
         Engine.speed = 10;
-        (GameManager.gameStarted, BlockSpawner.bossAlive, DropdownSetting.difficulty, VolumeSetting.Volume) = (false, false, null, -1);
+        (GameManager.gameStarted, DropdownSetting.difficulty, VolumeSetting.Volume) = (false, null, -1);
         Scenes.Start();
     }
 
@@ -43,12 +45,17 @@ public class GameTests
     void SignUp(string password, string confirm, string name = null, string gamertag = null) =>
         Do("click SignupButton", "type " + (name ?? user), "key Tab", "type " + (gamertag ?? tag) + "xyz", "key Tab", "type " + password, "key Tab", "type " + confirm, "key Return");
 
-    // Signed up with the password "secret", back in Login once WebSignup has stored the default settings (half a second later).
+    // Whether the backend answers the account's settings, which WebSignup stores half a second (real time) after the account.
+    static readonly HttpClient http = new HttpClient();
+    static bool HasSettings(string name) => http.PostAsync("http://localhost/fuzzy-robot/GetCurrentSettings.php",
+        new FormUrlEncodedContent(new Dictionary<string, string> { ["loginUser"] = name })).Result.Content.ReadAsStringAsync().Result.Trim() != "";
+
+    // Signed up with the password "secret", back in Login once WebSignup has stored the default settings.
     void SignedUp(string name = null, string gamertag = null)
     {
         SignUp("secret", "secret", name, gamertag);
-        Until(() => Message == "Signup Success.");
-        Do("wait 10", "click BackButton");
+        Until(() => Message == "Signup Success." && HasSettings(name ?? user), 100);
+        Do("click BackButton");
     }
 
     static void LogIn(string name, string password) => Do("type " + name, "key Tab", "type " + password, "key Return");
@@ -139,11 +146,10 @@ public class GameTests
         Until(() => Shown("FinalScore").SingleOrDefault() == "1 [white]", 40);
         Assert.Empty(Shown("Start"));
 
+        // A boss that spawned after the end is alive when the scene is left; the next round still gets enemies.
+        BlockSpawner.bossAlive = true;
         Do("click Restart", "wait 0.1");
         Assert.Equal(("Main", "start [white]"), (Scene, Shown("Start").Single()));
-        Do("click Logout", "wait 0.1");
-        LogIn(user, "secret");
-        Until(() => Scene == "Main");
         Do("wait 0.5", "type start");
         Until(() => Shown("Word").Any(w => w.Length > 8));
     }
@@ -157,6 +163,8 @@ public class GameTests
         Do("set Difficulty Hard", "set Volume -20");
         UnityEngine.Object.FindObjectOfType<VolumeSetting>().audioMixer.GetFloat("Volume", out float mixed);
         Assert.Equal(("Hard", -20f, -20f), (DropdownSetting.difficulty, VolumeSetting.Volume, mixed));
+        Assert.Throws<ArgumentException>(() => Do("set Difficulty Extreme"));
+        Assert.Equal(("Hard", "Hard"), (DropdownSetting.difficulty, Shown("Difficulty").Single()));
 
         Do("click Save", "wait 1", "click Back", "click Logout");
         (DropdownSetting.difficulty, VolumeSetting.Volume) = (null, 0);

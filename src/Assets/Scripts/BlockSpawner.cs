@@ -21,6 +21,7 @@ public class BlockSpawner : MonoBehaviour
 
     void Awake()
     {
+        bossAlive = false;
     }
 
     private float getSpawnCoords(float previous_offset)
