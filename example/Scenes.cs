@@ -18,13 +18,13 @@ public static class Scenes
     static readonly Color grey = new Color(0.5f, 0.5f, 0.5f);
     static bool registered;
 
-    // Runs the scripts from the project folder, src/, as Unity does; loads Login.
+    // Gives the scripts the project's StreamingAssets folder, as a built player does; loads Login.
     public static void Start()
     {
         string dir = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(dir, "src", "Assets")))
             dir = Path.GetDirectoryName(dir);
-        Directory.SetCurrentDirectory(Path.Combine(dir, "src"));
+        Application.streamingAssetsPath = Path.Combine(dir, "src", "Assets", "StreamingAssets");
         if (!registered)
         {
             SceneManager.Register("Login", LoginScene);

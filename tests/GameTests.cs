@@ -45,7 +45,7 @@ public class GameTests
     void SignUp(string password, string confirm, string name = null, string gamertag = null) =>
         Do("click SignupButton", "type " + (name ?? user), "key Tab", "type " + (gamertag ?? tag) + "xyz", "key Tab", "type " + password, "key Tab", "type " + confirm, "key Return");
 
-    // Whether the backend answers the account's settings, which WebSignup stores half a second (real time) after the account.
+    // Whether the backend answers the account's settings, which WebSignup stores once the account is made.
     static readonly HttpClient http = new HttpClient();
     static bool HasSettings(string name) => http.PostAsync("http://localhost/fuzzy-robot/GetCurrentSettings.php",
         new FormUrlEncodedContent(new Dictionary<string, string> { ["loginUser"] = name })).Result.Content.ReadAsStringAsync().Result.Trim() != "";
@@ -140,8 +140,11 @@ public class GameTests
         Do("type " + word[0] + "#");
         Assert.Equal((word, 0), (play.GetComponent<Text>().text, play.pointer));
 
+        // The ship moves after the shot; the bullet follows it there, before the next wave comes.
         Do("type " + word);
-        Until(() => Shown("Score").Single() == "1 [white]");
+        Transform ship = play.enemy.transform;
+        ship.position = new Vector3(ship.position.x + (ship.position.x > 0 ? -3 : 3), ship.position.y, 0);
+        Until(() => Shown("Score").Single() == "1 [white]", 2);
         Until(() => GameObject.Find("Explosion") == null);
         Until(() => Shown("FinalScore").SingleOrDefault() == "1 [white]", 40);
         Assert.Empty(Shown("Start"));
@@ -171,6 +174,7 @@ public class GameTests
         LogIn(user, "secret");
         Until(() => Scene == "Main" && DropdownSetting.difficulty == "Hard" && VolumeSetting.Volume == -20);
         Do("wait 0.5", "type start");
+        Assert.Equal(0.1f, UnityEngine.Object.FindObjectOfType<setAudio>().audioSource.volume, 0.001f);
         Until(() => Shown("BossWord").Any(w => w.Length > 8));
     }
 

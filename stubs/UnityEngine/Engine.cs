@@ -1,7 +1,6 @@
 // A stand-in of the Unity engine: the frame loop that the Unity player runs, and its clock, input and log.
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -22,7 +21,6 @@ namespace UnityEngine
         internal static readonly List<Object> doomed = new List<Object>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-        static readonly Loop loop = new Loop();
         static readonly Stopwatch clock = Stopwatch.StartNew();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static double next;
@@ -41,8 +39,6 @@ namespace UnityEngine
                 Thread.Sleep(TimeSpan.FromSeconds(next - now));
             next = Math.Max(next, now) + Time.deltaTime / speed;
 
-            SynchronizationContext.SetSynchronizationContext(loop);
-            loop.RunPosted();
             Time.time += Time.deltaTime;
             frame++;
             AsyncOperation.sentThisFrame = new List<Task>();
@@ -166,25 +162,23 @@ namespace UnityEngine
                 g.transform.SetParent(null);
             }
         }
-
-        // Runs what async code posts back (WebSignup awaits Task.Delay) on the loop's thread, at the start of a frame.
-        class Loop : SynchronizationContext
-        {
-            readonly ConcurrentQueue<(SendOrPostCallback, object)> posted = new ConcurrentQueue<(SendOrPostCallback, object)>();
-            public override void Post(SendOrPostCallback d, object state) => posted.Enqueue((d, state));
-
-            internal void RunPosted()
-            {
-                for (int n = posted.Count; n > 0 && posted.TryDequeue(out var p); n--)
-                    Try(() => p.Item1(p.Item2));
-            }
-        }
     }
 
     public static class Time
     {
         public static float time { get; internal set; }
         public static float deltaTime => 1 / 60f;
+    }
+
+    // Where the player keeps the project's StreamingAssets files, as they are; the host sets it.
+    public static class Application
+    {
+        public static string streamingAssetsPath { get; set; }
+    }
+
+    public static class Mathf
+    {
+        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     }
 
     public enum KeyCode { Tab = 9, Return = 13, W = 119, LeftShift = 304 }

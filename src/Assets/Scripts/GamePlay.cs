@@ -28,7 +28,7 @@ public class GamePlay : MonoBehaviour
     {
         
         
-        ls = File.ReadAllLines(@"./Assets/Scripts/word_database.txt");
+        ls = File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "word_database.txt"));
         
         player = GameObject.FindGameObjectWithTag("Player").transform;
         canvas = GameObject.FindGameObjectWithTag("Canvas");

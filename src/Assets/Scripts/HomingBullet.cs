@@ -28,6 +28,8 @@ public class HomingBullet : MonoBehaviour
     // Update is called once per frame
     void FixedUpdate()
     {
+        if (target != null)
+            closestEnemy = target.transform.position;
         Vector2 direction = (Vector2)closestEnemy - rb.position;
 
         direction.Normalize();

@@ -9,7 +9,7 @@ public class setAudio : MonoBehaviour
     public AudioSource shoot;
     void Start()
     {
-        audioSource.volume = VolumeSetting.Volume;
+        audioSource.volume = Mathf.Pow(10f, VolumeSetting.Volume / 20f);
     }
 
     // Update is called once per frame

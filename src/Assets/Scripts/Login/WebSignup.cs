@@ -12,10 +12,8 @@ public class WebSignup : MonoBehaviour
     public TMP_InputField ConfirmPasswordText;
     public TMP_Text Text;
 
-    public async void sentuserpass(){
+    public void sentuserpass(){
         StartCoroutine(Signup(UsernameText.text, GamertagText.text, PasswordText.text, ConfirmPasswordText.text));
-        await Task.Delay(500);
-        StartCoroutine(defaultSetting(UsernameText.text, GamertagText.text));
     }
 
     IEnumerator Signup(string username, string gamertag, string password, string confirmpassword){
@@ -34,6 +32,9 @@ public class WebSignup : MonoBehaviour
         else {
             Debug.Log(www.downloadHandler.text);
             Text.text = www.downloadHandler.text;
+            if(Text.text == "Signup Success."){
+                StartCoroutine(defaultSetting(username, gamertag));
+            }
         }
     }
 
