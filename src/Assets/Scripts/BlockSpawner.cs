@@ -41,9 +41,9 @@ public class BlockSpawner : MonoBehaviour
         if (wave % 10 == 0 && wave != 0 && DropdownSetting.difficulty == "Easy")
         {
             Vector2 position = new Vector2(transform.position.x, transform.position.y + 2);
-            GameObject enemy = Instantiate(boss as GameObject, position, Quaternion.identity);
+            GameObject enemy = Instantiate(boss, position, Quaternion.identity);
 
-            Text word_display = Instantiate(bossWord, new Vector2(999, 999), Quaternion.identity) as Text;
+            Text word_display = Instantiate(bossWord, new Vector2(999, 999), Quaternion.identity);
             word_display.GetComponent<GamePlay>().enemy = enemy;
             enemy.GetComponent<Enemy>().word = word_display;
 
@@ -55,9 +55,9 @@ public class BlockSpawner : MonoBehaviour
         if (wave % 5 == 0 && wave != 0 && DropdownSetting.difficulty == "Normal")
         {
             Vector2 position = new Vector2(transform.position.x, transform.position.y + 2);
-            GameObject enemy = Instantiate(boss as GameObject, position, Quaternion.identity);
+            GameObject enemy = Instantiate(boss, position, Quaternion.identity);
 
-            Text word_display = Instantiate(bossWord, new Vector2(999, 999), Quaternion.identity) as Text;
+            Text word_display = Instantiate(bossWord, new Vector2(999, 999), Quaternion.identity);
             word_display.GetComponent<GamePlay>().enemy = enemy;
             enemy.GetComponent<Enemy>().word = word_display;
 
@@ -68,9 +68,9 @@ public class BlockSpawner : MonoBehaviour
         if (wave % 2 == 0 && wave != 0 && DropdownSetting.difficulty == "Hard")
         {
             Vector2 position = new Vector2(transform.position.x, transform.position.y + 2);
-            GameObject enemy = Instantiate(boss as GameObject, position, Quaternion.identity);
+            GameObject enemy = Instantiate(boss, position, Quaternion.identity);
 
-            Text word_display = Instantiate(bossWord, new Vector2(999, 999), Quaternion.identity) as Text;
+            Text word_display = Instantiate(bossWord, new Vector2(999, 999), Quaternion.identity);
             word_display.GetComponent<GamePlay>().enemy = enemy;
             enemy.GetComponent<Enemy>().word = word_display;
 
@@ -87,7 +87,7 @@ public class BlockSpawner : MonoBehaviour
                 Vector2 position = new Vector2(transform.position.x + spawn_place, transform.position.y);
                 GameObject enemy = Instantiate(chosenEnemy, position, Quaternion.identity);
 
-                Text word_display = Instantiate(word, new Vector2(999, 999), Quaternion.identity) as Text;
+                Text word_display = Instantiate(word, new Vector2(999, 999), Quaternion.identity);
                 word_display.GetComponent<GamePlay>().enemy = enemy;
                 enemy.GetComponent<Enemy>().word = word_display;
 
