@@ -109,16 +109,16 @@ public class GameManager : MonoBehaviour
         Debug.Log(Web.thisusername);
         Debug.Log(getGamertag.gamertag);
 
-        WWWForm loginData = new WWWForm();
-        loginData.AddField("ach_name", ach_name);
-        loginData.AddField("ach_condition",ach_condition);
-        loginData.AddField("username",Web.thisusername);
-        loginData.AddField("gamertag",getGamertag.gamertag);
+        WWWForm form = new WWWForm();
+        form.AddField("ach_name", ach_name);
+        form.AddField("ach_condition",ach_condition);
+        form.AddField("username",Web.thisusername);
+        form.AddField("gamertag",getGamertag.gamertag);
         
 
         UnityWebRequest www;
 
-        www = UnityWebRequest.Post("http://localhost/fuzzy-robot/EarnAchievement.php", loginData);
+        www = UnityWebRequest.Post("http://localhost/fuzzy-robot/EarnAchievement.php", form);
 
         yield return www.SendWebRequest();
         
@@ -139,15 +139,15 @@ public class GameManager : MonoBehaviour
     
     public static IEnumerator CallUnlock(string unl_condition,string unl_name)
     {
-        WWWForm loginData = new WWWForm();
-        loginData.AddField("unl_name", unl_name);
-        loginData.AddField("unl_condition",unl_condition);
-        loginData.AddField("username",Web.thisusername);
-        loginData.AddField("gamertag",getGamertag.gamertag);
+        WWWForm form = new WWWForm();
+        form.AddField("unl_name", unl_name);
+        form.AddField("unl_condition",unl_condition);
+        form.AddField("username",Web.thisusername);
+        form.AddField("gamertag",getGamertag.gamertag);
         
         UnityWebRequest www;
 
-        www = UnityWebRequest.Post("http://localhost/fuzzy-robot/UnlockUnlockables.php", loginData);
+        www = UnityWebRequest.Post("http://localhost/fuzzy-robot/UnlockUnlockables.php", form);
 
         yield return www.SendWebRequest();
         

@@ -15,12 +15,12 @@ public class readYourTopScore : MonoBehaviour
     }
 
       IEnumerator GetText(string gamertag) {
-        WWWForm loginData = new WWWForm();
-        loginData.AddField("GamerTag",gamertag);
+        WWWForm form = new WWWForm();
+        form.AddField("GamerTag",gamertag);
        
         UnityWebRequest www;
 
-        www = UnityWebRequest.Post("http://localhost/fuzzy-robot/ReadYourScore.php", loginData);
+        www = UnityWebRequest.Post("http://localhost/fuzzy-robot/ReadYourScore.php", form);
 
         yield return www.SendWebRequest();
         
