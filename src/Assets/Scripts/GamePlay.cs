@@ -20,7 +20,7 @@ public class GamePlay : MonoBehaviour
     
     private Transform player;
 
-    private string[] ls;
+    private string[] words;
     public static int wordcount;
     public AudioSource source;
     
@@ -28,14 +28,14 @@ public class GamePlay : MonoBehaviour
     {
         
         
-        ls = File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "word_database.txt"));
+        words = File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "word_database.txt"));
         
         player = GameObject.FindGameObjectWithTag("Player").transform;
         canvas = GameObject.FindGameObjectWithTag("Canvas");
         
         //load the components that you need from the game obejct 
         if (this.gameObject.GetComponent<Text>().text != "start"){
-        original_word = ls[Random.Range(0, ls.Length)];
+        original_word = words[Random.Range(0, words.Length)];
 
         //an array[x] used to generate a random word out of a txt file
         
@@ -49,7 +49,7 @@ public class GamePlay : MonoBehaviour
 
     void GenerateWord()
     {
-        original_word = ls[Random.Range(0, ls.Length)];
+        original_word = words[Random.Range(0, words.Length)];
         this.gameObject.GetComponent<Text>().text = original_word;
         pointer = 0;
     }

@@ -9,7 +9,7 @@ public class HomingBullet : MonoBehaviour
     public float rotateSpeed;
     public float speed;
     public GameObject target;
-    private Vector3 closestEnemy;
+    private Vector3 targetPosition;
     private  GameManager gm;
     private AudioSource audioSource;
     private AudioSource audioSource2;
@@ -20,7 +20,7 @@ public class HomingBullet : MonoBehaviour
     {
         gm = FindObjectOfType<GameManager>();
         rb = GetComponent<Rigidbody2D>();
-        closestEnemy = target.transform.position;
+        targetPosition = target.transform.position;
 
         //Source = https://answers.unity.com/questions/393854/closest-target-trying-to-follow-the-closest-enemy.html
     }
@@ -29,8 +29,8 @@ public class HomingBullet : MonoBehaviour
     void FixedUpdate()
     {
         if (target != null)
-            closestEnemy = target.transform.position;
-        Vector2 direction = (Vector2)closestEnemy - rb.position;
+            targetPosition = target.transform.position;
+        Vector2 direction = (Vector2)targetPosition - rb.position;
 
         direction.Normalize();
         

@@ -17,7 +17,7 @@ public class Skinmanager : MonoBehaviour
     public Dictionary<string, Skin> skindict = new Dictionary<string, Skin>();
     private List<string> SkinNames = new List<string>();
     public GameObject Unlock;
-    public Dictionary<string, GameObject> achMapping = new Dictionary<string, GameObject>();
+    public Dictionary<string, GameObject> skinMapping = new Dictionary<string, GameObject>();
     bool bigBoss = false, theLegend = false;
     GameObject currObj, player;
     public List <string> unlockedSkin;
@@ -73,7 +73,7 @@ public class Skinmanager : MonoBehaviour
         newUnlock.SetActive(false);
         skindict.Add(title, newSkin);
         SkinNames.Add(title);
-        achMapping.Add(title, newUnlock);
+        skinMapping.Add(title, newUnlock);
         Debug.Log("title: "+ title);
 
         SetSkinInfo(parent, newUnlock, title);
@@ -152,11 +152,11 @@ public class Skinmanager : MonoBehaviour
         }
         else
         {
-            var lsitems = www.downloadHandler.text.Split("\n");
-            foreach (var lsitem in lsitems){
+            var lines = www.downloadHandler.text.Split("\n");
+            foreach (var line in lines){
                 //filling in the skins
-                if (lsitem != ""){
-                    unlockedSkin.Add(lsitem);
+                if (line != ""){
+                    unlockedSkin.Add(line);
                 }
             }
         }
@@ -170,7 +170,7 @@ public class Skinmanager : MonoBehaviour
     public void ShowSkin(string title)
     { 
         Debug.Log(title);
-        achMapping[title].GetComponent<AchievementChildren>().title.color = new Color(255, 255, 255);
-        achMapping[title].GetComponent<AchievementChildren>().description.color = new Color(255, 255, 255);
+        skinMapping[title].GetComponent<AchievementChildren>().title.color = new Color(255, 255, 255);
+        skinMapping[title].GetComponent<AchievementChildren>().description.color = new Color(255, 255, 255);
     }
 }
